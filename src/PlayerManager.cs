@@ -1,0 +1,4 @@
+public class PlayerManager {
+
+	public static int killCount;
+}
