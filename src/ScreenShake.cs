@@ -10,7 +10,7 @@ public class ScreenShake : MonoBehaviour {
 	}
 
 	private Vector3 startPosition;
-	private static float alphaIntensity;
+	private static float shakeIntensity;
 
 	private bool reset;
 
@@ -21,32 +21,32 @@ public class ScreenShake : MonoBehaviour {
 	void Start () {
 
 		startPosition = transform.localPosition;
-		alphaIntensity = 0f;
+		shakeIntensity = 0f;
 	}
 
 	public void Shake(float intensity){
-		alphaIntensity += intensity;
+		shakeIntensity += intensity;
 	}
 	
 	void LateUpdate () {
 
 		// Shakes stack, but the total is capped at 2, so several hits in a row never push the
 		// offset past twice the single-shake range.
-		alphaIntensity = Mathf.Clamp (alphaIntensity, 0, 2);
+		shakeIntensity = Mathf.Clamp (shakeIntensity, 0, 2);
 
-		if (alphaIntensity > 0) {
+		if (shakeIntensity > 0) {
 
 			float perlinX = (Mathf.PerlinNoise (Time.time * period, 0) - 0.5f) * force;
 			float perlinY = (Mathf.PerlinNoise (0, Time.time * period * 1.5f) - 0.5f) * force;
 
-			transform.localPosition = startPosition + (transform.right * perlinX + transform.up * perlinY) * alphaIntensity;
+			transform.localPosition = startPosition + (transform.right * perlinX + transform.up * perlinY) * shakeIntensity;
 			// Lerp toward zero each frame, so the shake fades out smoothly instead of stopping at
 			// once.
-			alphaIntensity = Mathf.Lerp (alphaIntensity, 0, Time.deltaTime * 2);
+			shakeIntensity = Mathf.Lerp (shakeIntensity, 0, Time.deltaTime * 2);
 
 			// Snap to zero so the shake ends instead of decaying forever.
-			if (alphaIntensity < 0.01f) {
-				alphaIntensity = 0;
+			if (shakeIntensity < 0.01f) {
+				shakeIntensity = 0;
 			}
 
 			// Remember that the camera is displaced, so it goes back to its start position exactly
