@@ -22,7 +22,7 @@ public class Scene {
 		tutorial.rabbit = new GameObject("rabbit").transform;
 		tutorial.deer = new GameObject("deer").transform;
 		tutorial.narrators = new AudioClip[9];
-		for (int i = 0; i < 9; i++)
+		for (int i = 0; i < tutorial.narrators.Length; i++)
 			tutorial.narrators[i] = new AudioClip { name = "narrator " + i, length = 3 };
 		tutorial.onScreenMessages = new[] { new GameObject("attack message"), new GameObject("sight message"), new GameObject("move message") };
 		tutorial.mainScreen = new GameObject("main screen");
